@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using AffairSystem.DataModel;
 using System.Runtime.InteropServices;
 using AffairSystem.Common;
-using AffairSystem.Common.DataModel;
 using System.Media;
 
 namespace AffairSystem
