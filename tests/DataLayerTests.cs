@@ -15,7 +15,7 @@ namespace AffairSystem.Tests
     public class DataLayerTests
     {
         private IDBManagerProvider objProvider = new DBManagerProvider();
-        private string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=|DataDirectory|\\DataBase\\AffairDB.mdb";
+        internal const string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=|DataDirectory|\\DataBase\\AffairDB.mdb";
 
         public DataLayerTests()
         {
