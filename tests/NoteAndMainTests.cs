@@ -76,6 +76,11 @@ namespace AffairSystem.Tests
                 Assert.Equal("黄", ilstNote[1].backColor);
                 Assert.Equal(9, ilstNote[1].fontSize);
                 Assert.True(AffairMain.IlstFrmNote[1].Visible);
+
+                TestHelper.Click(TestHelper.Find<Button>(frmMain, "btnTools"));
+                Assert.True(AffairMain.frmTools.Visible);
+                AffairMain.frmTools.Dispose();
+                AffairMain.frmTools = null;
             }
         }
 
