@@ -168,8 +168,11 @@ namespace AffairSystem.Tests
             AffairMain.IlstFrmNote.Add(frmNote);
             frmNote.Show();
 
+            PictureBox pbClose = TestHelper.Find<PictureBox>(frmNote, "pb_close");
+            Assert.True(pbClose.Right <= frmNote.Width);
+
             TestHelper.OnModal(delegate(Form objBox) { objBox.DialogResult = DialogResult.Yes; });
-            TestHelper.Click(TestHelper.Find<PictureBox>(frmNote, "pb_close"));
+            TestHelper.Click(pbClose);
 
             Assert.Equal("n1", MainFun.GetNoteList().Single().id);
             Assert.Equal("n1", AffairMain.IlstFrmNote.Single().TheNote.id);
