@@ -29,7 +29,6 @@ namespace AffairSystem
             Belling
         }
 
-        private System.ComponentModel.IContainer components = null;
         private Label labUserID;
         private TextBox txtUserID;
         private Label labPassWord;
@@ -56,15 +55,6 @@ namespace AffairSystem
             MainFun.InitForm(Controls);
             msgType = messageType;
             strAffairId = strMsg;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -20,7 +20,6 @@ namespace AffairSystem
         /// </summary>
         private int intColor;
 
-        private System.ComponentModel.IContainer components = null;
         private Label labBackColor;
         private ComboBox cboBackColor;
         private Label labColor;
@@ -46,15 +45,6 @@ namespace AffairSystem
             chkBold.Checked = objNote.isBold;
             chkItalic.Checked = objNote.isItalic;
             chkUnderline.Checked = objNote.isUnderline;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

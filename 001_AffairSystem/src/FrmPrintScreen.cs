@@ -9,8 +9,6 @@ namespace AffairSystem
     /// </summary>
     public class FrmPrintScreen : Form
     {
-        private System.ComponentModel.IContainer components = null;
-
         /// <summary>
         /// 打开时的全屏图像
         /// </summary>
@@ -34,15 +32,6 @@ namespace AffairSystem
             bmpScreen = FrmTools.windowFullScreen();
             BackgroundImage = bmpScreen;
             Bounds = Screen.PrimaryScreen.Bounds;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

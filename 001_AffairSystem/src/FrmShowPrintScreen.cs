@@ -11,7 +11,6 @@ namespace AffairSystem
     /// </summary>
     public class FrmShowPrintScreen : Form
     {
-        private System.ComponentModel.IContainer components = null;
         private Panel panTop;
         private Button btnSave;
         private Panel panImage;
@@ -23,15 +22,6 @@ namespace AffairSystem
             InitializeComponent();
             MainFun.InitForm(Controls);
             picImage.Image = objBmp;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
