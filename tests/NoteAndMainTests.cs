@@ -22,11 +22,7 @@ namespace AffairSystem.Tests
 
         public void Dispose()
         {
-            foreach (FrmNote objFrm in AffairMain.IlstFrmNote.ToList())
-            {
-                objFrm.Dispose();
-            }
-            AffairMain.IlstFrmNote.Clear();
+            TestHelper.CloseNotes();
         }
 
         private static Note NewNote(string strId, string strBackColor, string strMsg)

@@ -31,6 +31,18 @@ namespace AffairSystem.Tests
         }
 
         /// <summary>
+        /// 关闭并清空所有便利贴窗口
+        /// </summary>
+        public static void CloseNotes()
+        {
+            foreach (FrmNote objFrm in AffairMain.IlstFrmNote)
+            {
+                objFrm.Dispose();
+            }
+            AffairMain.IlstFrmNote.Clear();
+        }
+
+        /// <summary>
         /// 模态窗口打开后在其消息循环中执行操作
         /// </summary>
         public static Timer OnModal(Action<Form> action)

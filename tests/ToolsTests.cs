@@ -25,11 +25,7 @@ namespace AffairSystem.Tests
         public void Dispose()
         {
             frmTools.Dispose();
-            foreach (FrmNote objFrm in AffairMain.IlstFrmNote)
-            {
-                objFrm.Dispose();
-            }
-            AffairMain.IlstFrmNote.Clear();
+            TestHelper.CloseNotes();
         }
 
         private T Find<T>(string strName) where T : Control
