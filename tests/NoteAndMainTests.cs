@@ -49,6 +49,9 @@ namespace AffairSystem.Tests
             objAffair.TypeID = 1;
             AffairSystemFacade.GetFacade().GetIDBAffairManager().AddAffair(objAffair);
             AffairSystemFacade.GetFacade().GetIDBAffairManager().AddAffair(DataLayerTests.NewAffair("昨天", DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1), 0));
+            Affair objTomorrow = DataLayerTests.NewAffair("明天", DateTime.Today.AddDays(1), DateTime.Today.AddDays(1), 0);
+            objTomorrow.TypeID = 1;
+            AffairSystemFacade.GetFacade().GetIDBAffairManager().AddAffair(objTomorrow);
             AffairMain.IlstFrmNote.Add(new FrmNote(NewNote("n1", "绿", "旧的")));
             MainFun.SaveNote();
             Dispose();

@@ -143,7 +143,7 @@ namespace AffairSystem
         {
             IList<M_Condition> ilstCondition = new List<M_Condition>();
             ilstCondition.Add(new M_Condition("a.CreateUser", AffairSystemFacade.GlbUser.UserID));
-            IList<Affair> ilstAffair = AffairSystemFacade.GetFacade().GetIDBAffairManager().GetAffairList(ilstCondition, DateTime.Today, DateTime.Today.AddDays(1), "order by BeginTime");
+            IList<Affair> ilstAffair = AffairSystemFacade.GetFacade().GetIDBAffairManager().GetAffairList(ilstCondition, DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), "order by BeginTime");
             foreach (Affair objAffair in ilstAffair)
             {
                 Label objLabel = new Label();
