@@ -92,7 +92,7 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// 按文本中的顺序把每个@参数名换为?并依次绑定参数集合中的值，#日期#按当前区域解析后绑定
+        /// 按文本中的顺序把每个@参数名换为?并依次绑定参数集合中的值，#日期#与 Jet 一样按月/日/年（不变区域）解析后绑定
         /// </summary>
         internal SqliteCommand CreateSqliteCommand()
         {
@@ -102,7 +102,7 @@ namespace System.Data.OleDb
             {
                 SqliteParameter objParameter = new SqliteParameter();
                 if (m.Value[0] == '#')
-                    objParameter.Value = DateTime.Parse(m.Value.Trim('#'), CultureInfo.CurrentCulture);
+                    objParameter.Value = DateTime.Parse(m.Value.Trim('#'), CultureInfo.InvariantCulture);
                 else
                     objParameter.Value = objParameters[i++].Value;
                 objCommand.Parameters.Add(objParameter);

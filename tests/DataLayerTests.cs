@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using AffairSystem.Common;
 using AffairSystem.DataModel;
@@ -99,6 +100,19 @@ namespace AffairSystem.Tests
 
             IList<Affair> ilstAffair = objIDB.GetAffairList(null, DateTime.Today, DateTime.Today.AddDays(1), "");
 
+            Assert.Equal(new[] { "今天", "每天" }, ilstAffair.Select(a => a.AffairName).OrderBy(s => s).ToArray());
+
+            // 日在前、以点分隔日期的区域下，同一窗口查到同样的安排
+            CultureInfo objCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ilstAffair = objIDB.GetAffairList(null, DateTime.Today, DateTime.Today.AddDays(1), "");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = objCulture;
+            }
             Assert.Equal(new[] { "今天", "每天" }, ilstAffair.Select(a => a.AffairName).OrderBy(s => s).ToArray());
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using AffairSystem.Implement.Common;
@@ -251,13 +252,13 @@ namespace AffairSystem.Implement
 
             //生成相应查询语句
             IList<Affair> ilstAffair = new List<Affair>();
-            // The date window is written into the SQL text as #...# literals using DateTime's
-            // default string form, while the other conditions go in as parameters.
+            // The date window is written into the SQL text as #...# literals in the invariant
+            // month/day/year form the database reads; the other conditions go in as parameters.
             string strSql = @"select a.Id,a.AffairName,a.Detail,a.BeginDate,a.EndDate,a.BeginTime,a.IsNeedDate,a.IsNeedTime,a.IsNeedBell,a.CycleType,a.CycleCount,a.WeekList,a.DayList,a.CreateUser,a.CreateDate,a.TypeID,a.IsPrivate,a.IsDone,a.FaceIndex,b.TypeName,b.Color,b.FontSize,b.IsItalic,b.IsBold,b.IsUnderline
                                 from AffairList a
                                 left join AffairType b on a.TypeID=b.id
                                 where 1=1" + CommonDALFun.GetCondition(ilstCondition, out ilstPara) +
-                                string.Format(" and ((BeginDate>=#{0}# and BeginDate<=#{1}#) or (EndDate>=#{0}# and EndDate<=#{1}# and CycleType>0) or (BeginDate<=#{0}# and EndDate>=#{1}# and CycleType>0))", dtBegin, dtEnd) +
+                                string.Format(CultureInfo.InvariantCulture, " and ((BeginDate>=#{0}# and BeginDate<=#{1}#) or (EndDate>=#{0}# and EndDate<=#{1}# and CycleType>0) or (BeginDate<=#{0}# and EndDate>=#{1}# and CycleType>0))", dtBegin, dtEnd) +
                                 " " + extraCondition;
 
             DataSet ds = DataCommon.ExecuteForDataSet(this.dbConnStr, strSql, ilstPara);

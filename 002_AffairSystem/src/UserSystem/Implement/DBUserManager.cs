@@ -105,20 +105,20 @@ namespace UserSystem.Implement
             string sql = "delete from Diary where CreateUser=@CreateUser ";
             IList<KeyValue> pram = new List<KeyValue>();
             pram.Add(new KeyValue("@CreateUser", id));
-            DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
+            bool isDeleted = DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
             sql = "delete from AffairType where CreateUser=@CreateUser ";
             pram = new List<KeyValue>();
             pram.Add(new KeyValue("@CreateUser", id));
-            DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
+            isDeleted &= DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
             sql = "delete from AffairList where CreateUser=@CreateUser ";
             pram = new List<KeyValue>();
             pram.Add(new KeyValue("@CreateUser", id));
-            DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
+            isDeleted &= DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
             sql = "delete from UserList where UserID=@UserID ";
             pram = new List<KeyValue>();
             pram.Add(new KeyValue("@UserID", id));
-            DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
-            return true;
+            isDeleted &= DataCommon.ExecuteSql(dbConnStr, sql, CommandType.Text, pram);
+            return isDeleted;
         }
 
         /// <summary>

@@ -200,7 +200,7 @@ namespace AffairSystem.Implement.Common
                 foreach (DataRow dataRow in objSchemaTable.Rows)
                 {
                     DataColumn objDataColumn = new DataColumn();
-                    objDataColumn.DataType = (System.Type)dataRow[12];
+                    objDataColumn.DataType = (System.Type)dataRow["DataType"];
                     objDataColumn.ColumnName = dataRow[0].ToString();
                     objDataTable.Columns.Add(objDataColumn);
                 }
