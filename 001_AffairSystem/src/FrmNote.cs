@@ -102,6 +102,7 @@ namespace AffairSystem
 
             labMsg.Font = new Font("宋体", objNote.fontSize, fs);
             labMsg.ForeColor = MainFun.GetColorByArgb(objNote.color);
+            Image objOldImage = pictbox.Image;
             try
             {
                 switch (objNote.backColor)
@@ -132,6 +133,8 @@ namespace AffairSystem
                     default: throw new ApplicationException("设置背景出错");
                 }
                 InitForm();
+                // 新图片已换上，释放旧图片并解除其文件占用
+                objOldImage.Dispose();
             }
             catch (Exception ex)
             {
@@ -153,6 +156,7 @@ namespace AffairSystem
             // clickable.
             System.Drawing.Drawing2D.GraphicsPath gp = GetNoneTransparentRegion(objBmp, 10);
             this.Region = new Region(gp);
+            gp.Dispose();
             this.BackgroundImage = pictbox.Image;
             this.BackgroundImageLayout = ImageLayout.Zoom;
             FormBorderStyle = FormBorderStyle.None;

@@ -808,9 +808,12 @@ namespace AffairSystem
                 {
                     try
                     {
-                        FrmShowPrintScreen frmShow = new FrmShowPrintScreen(windowFullScreen());
-
-                        frmShow.ShowDialog();
+                        // 对话框关闭后释放窗口与截取的位图
+                        using (Bitmap objBmp = windowFullScreen())
+                        using (FrmShowPrintScreen frmShow = new FrmShowPrintScreen(objBmp))
+                        {
+                            frmShow.ShowDialog();
+                        }
                     }
                     catch (Exception err)
                     {
@@ -906,7 +909,9 @@ namespace AffairSystem
 
             // Second parity alternates bellLight0 and bellLight1 and green and red, giving a
             // one-second flash.
+            Image objOldImage = pbtnRing.Image;
             pbtnRing.Image = new Bitmap("image/bellLight" + System.DateTime.Now.Second % 2 + ".jpg");
+            objOldImage.Dispose();
             if (System.DateTime.Now.Second % 2 == 0)
             {
                 color = Color.Green;
@@ -931,7 +936,9 @@ namespace AffairSystem
                 labMessage.ForeColor = Color.Green;
                 labRing.ForeColor = Color.Green;
                 groupBoxCount.ForeColor = Color.Green;
+                Image objOldImage = pbtnRing.Image;
                 pbtnRing.Image = new Bitmap("image/bellLight0.jpg");
+                objOldImage.Dispose();
                 if (sndPlayer != null)
                 {
                     sndPlayer.Stop();

@@ -105,8 +105,10 @@ namespace AffairSystem
                     }
                     if (isShow)
                     {
-                        FrmMessage frmM = new FrmMessage(FrmMessage.MessageType.Belling, obj.Id.ToString());
-                        frmM.ShowDialog();
+                        using (FrmMessage frmM = new FrmMessage(FrmMessage.MessageType.Belling, obj.Id.ToString()))
+                        {
+                            frmM.ShowDialog();
+                        }
                         break;
                     }
                 }
@@ -120,12 +122,14 @@ namespace AffairSystem
         /// <returns>是否登入成功</returns>
         public static bool ShowPassInput(FrmMessage.MessageType messageType)
         {
-            FrmMessage objFrm = new FrmMessage(messageType);
-            // Only a Yes result counts as success; closing the dialog any other way returns false.
-            if (objFrm.ShowDialog() == DialogResult.Yes)
-                return true;
-            else
-                return false;
+            using (FrmMessage objFrm = new FrmMessage(messageType))
+            {
+                // Only a Yes result counts as success; closing the dialog any other way returns false.
+                if (objFrm.ShowDialog() == DialogResult.Yes)
+                    return true;
+                else
+                    return false;
+            }
         }
 
         /// <summary>
