@@ -84,7 +84,7 @@ namespace AffairSystem
             IntPtr dc1 = g1.GetHdc();
             IntPtr dc2 = g2.GetHdc();
             //源图像和目标图像位置大小相同
-            BitBlt(dc2, 0, 0, MyImage.Width, MyImage.Height, dc1, 0, 0, 13369376);
+            BitBlt(dc2, 0, 0, MyImage.Width, MyImage.Height, dc1, 0, 0, (int)CopyPixelOperation.SourceCopy);
             g2.ReleaseHdc(dc2);
             g1.ReleaseHdc(dc1);
             g2.Dispose();
