@@ -745,7 +745,7 @@ namespace AffairSystem
                     // Whole seconds left, rounded to the nearest; for example, 3725 splits into 1
                     // h, 2 min, 5 s.
                     sec = Convert.ToInt32(DateDiff(System.DateTime.Now, dtCount));
-                    labMessage.Text = String.Format("倒计时: 还有 {0} 小时 {1} 分 {2} 秒,一共还有 {3} 秒", Convert.ToInt32(sec / 3600),
+                    labMessage.Text = String.Format("倒计时: 还有 {0} 小时 {1} 分 {2} 秒,一共还有 {3} 秒", sec / 3600,
                         sec % 3600 / 60, sec % 3600 % 60, sec);
                 }
             }

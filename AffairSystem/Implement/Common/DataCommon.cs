@@ -30,7 +30,7 @@ namespace AffairSystem.Implement.Common
             objParmCol.Clear();
             foreach (KeyValue parObj in pram)
             {
-                objParmCol.Add(new OleDbParameter(parObj.Key.ToString(), (object)parObj.Value));
+                objParmCol.Add(new OleDbParameter(parObj.Key, parObj.Value));
             }
         }
         #region ExecuteSql
