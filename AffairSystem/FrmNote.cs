@@ -202,7 +202,7 @@ namespace AffairSystem
             return objGPath;
         }
 
-        private void FrmDiary_MouseDown(object sender, MouseEventArgs e)
+        private void FrmNote_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -221,7 +221,7 @@ namespace AffairSystem
             }
         }
 
-        private void FrmDiary_MouseMove(object sender, MouseEventArgs e)
+        private void FrmNote_MouseMove(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -416,8 +416,8 @@ namespace AffairSystem
             this.pictbox.TabIndex = 28;
             this.pictbox.TabStop = false;
             this.pictbox.Visible = false;
-            this.pictbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseMove);
-            this.pictbox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseDown);
+            this.pictbox.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseMove);
+            this.pictbox.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseDown);
             // 
             // picSetting
             // 
@@ -456,8 +456,8 @@ namespace AffairSystem
             this.labMsg.Size = new System.Drawing.Size(168, 126);
             this.labMsg.TabIndex = 32;
             this.labMsg.Text = "[msg]";
-            this.labMsg.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseMove);
-            this.labMsg.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseDown);
+            this.labMsg.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseMove);
+            this.labMsg.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseDown);
             // 
             // txtMsg
             // 
@@ -518,8 +518,8 @@ namespace AffairSystem
             this.Text = "便利贴";
             this.TopMost = true;
             this.Load += new System.EventHandler(this.FrmNote_Load);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseDown);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmDiary_MouseMove);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FrmNote_MouseMove);
             ((System.ComponentModel.ISupportInitialize)(this.pb_close)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictbox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picSetting)).EndInit();

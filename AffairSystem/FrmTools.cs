@@ -289,7 +289,7 @@ namespace AffairSystem
             // tCount
             // 
             this.tCount.Interval = 1000;
-            this.tCount.Tick += new EventHandler(this.timer1_Tick);
+            this.tCount.Tick += new EventHandler(this.tCount_Tick);
             // 
             // labClose
             // 
@@ -337,7 +337,7 @@ namespace AffairSystem
             // 
             this.tTime.Enabled = true;
             this.tTime.Interval = 1000;
-            this.tTime.Tick += new EventHandler(this.timer2_Tick);
+            this.tTime.Tick += new EventHandler(this.tTime_Tick);
             // 
             // groupBox1
             // 
@@ -429,8 +429,8 @@ namespace AffairSystem
             this.pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
             this.pictureBox1.TabIndex = 108;
             this.pictureBox1.TabStop = false;
-            this.pictureBox1.MouseMove += new MouseEventHandler(this.FrmCount_MouseMove);
-            this.pictureBox1.MouseDown += new MouseEventHandler(this.FrmCount_MouseDown);
+            this.pictureBox1.MouseMove += new MouseEventHandler(this.FrmTools_MouseMove);
+            this.pictureBox1.MouseDown += new MouseEventHandler(this.FrmTools_MouseDown);
             // 
             // groupBox2
             // 
@@ -568,7 +568,7 @@ namespace AffairSystem
             this.Name = "FrmTools";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "工具箱";
-            this.Load += new EventHandler(this.FrmCount_Load);
+            this.Load += new EventHandler(this.FrmTools_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pbtnRing)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numTMinute)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numTSecond)).EndInit();
@@ -587,7 +587,7 @@ namespace AffairSystem
             this.PerformLayout();
         }
 
-        private void FrmCount_Load(object sender, EventArgs e)
+        private void FrmTools_Load(object sender, EventArgs e)
         {
             labBegin.Text = State.Begin;
             labReset.Text = State.Reset;
@@ -649,7 +649,7 @@ namespace AffairSystem
 
         Point mousePoint;//有关位置
 
-        private void FrmCount_MouseDown(object sender, MouseEventArgs e)
+        private void FrmTools_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -659,7 +659,7 @@ namespace AffairSystem
 
         }
 
-        private void FrmCount_MouseMove(object sender, MouseEventArgs e)
+        private void FrmTools_MouseMove(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -725,7 +725,7 @@ namespace AffairSystem
 
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void tCount_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -798,7 +798,7 @@ namespace AffairSystem
         /// 3→2→1→0→-1 and shoots on the fourth tick, so the wait is N to N+1 seconds. Clicking
         /// again while a capture is pending restarts the count.
         /// </summary>
-        private void timer2_Tick(object sender, EventArgs e)
+        private void tTime_Tick(object sender, EventArgs e)
         {
             //全屏截图延迟处理
             if (IntAllPrint >= 0)
@@ -989,7 +989,7 @@ namespace AffairSystem
         /// </summary>
         private void btnAllPrint_Click(object sender, EventArgs e)
         {
-            // timer2_Tick reads this as seconds.
+            // tTime_Tick reads this as seconds.
             IntAllPrint = DBConvert.ToInt32(nudPrint.Value);
         }
 
